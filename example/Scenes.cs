@@ -280,7 +280,7 @@ public static class Scenes
 	}
 
 	// a UI panel whose child 0 is the part that slides into view
-	static GameObject Panel(string name, GameObject parent) => UIObj(name + "Panel", UIObj(name, parent));
+	static GameObject Panel(string name, GameObject parent) => UIObj("Panel", UIObj(name, parent));
 
 	static void Eye(GameObject g)
 	{

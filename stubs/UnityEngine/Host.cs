@@ -81,15 +81,15 @@ namespace UnityEngine
 			Time.deltaTime = frame * Time.timeScale;
 			Time.now += Time.deltaTime;
 			Time.unscaledNow += frame;
-			input?.Invoke();
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && Runs(b, false))
 				{
 					b.started = true;
 					Call(b, "Start");
 				}
+			input?.Invoke();
 			foreach (MonoBehaviour b in Behaviours())
-				if (Runs(b, false)) Call(b, "Update");
+				if (b.started && Runs(b, false)) Call(b, "Update");
 			foreach (Routine r in routines.ToList())
 			{
 				if (r.stopped || r.frame == frameCount) continue;
