@@ -70,8 +70,13 @@ public static class Program
 	static void Show(GameObject g)
 	{
 		Vector3 position = g.transform.position;
-		Vector3 view = Camera.main == null ? Vector3.zero : Camera.main.WorldToViewportPoint(position);
-		Console.WriteLine(g.name + (g.activeInHierarchy ? " (active)" : " (inactive)") + " at " + position + ", on screen at " + Format(view.x * Screen.width) + " " + Format(view.y * Screen.height));
+		string screen = "";
+		if (Camera.main != null && (g.GetComponent<Renderer>() != null || g.GetComponent<Collider2D>() != null))
+		{
+			Vector3 view = Camera.main.WorldToViewportPoint(position);
+			screen = ", on screen at " + Format(view.x * Screen.width) + " " + Format(view.y * Screen.height);
+		}
+		Console.WriteLine(g.name + (g.activeInHierarchy ? " (active)" : " (inactive)") + " at " + position + screen);
 		foreach (Component c in g.GetComponents<Component>().Skip(1))
 		{
 			IEnumerable<FieldInfo> fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.Name != "gameObject" && f.Name != "name");
