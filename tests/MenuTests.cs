@@ -124,11 +124,13 @@ public class MenuTests : Play
 		Assert.Equal("Sign In", button.text);
 		Do("click EventSystem ShowScoreLB");
 		Assert.DoesNotContain("Leaderboard", Output);
+		Get<GooglePlayManagement>("EventSystem").UpdateScore(987654, 0);
 		Do("click LogInOutButton LogInOrOut");
 		Assert.Equal("Sign Out", button.text);
 		Assert.Contains("logged in", Output);
 		Do("click EventSystem ShowScoreLB");
 		Assert.Contains("Leaderboard YOUR_SCORE_LEADERBOARD_ID", Output);
+		Assert.DoesNotContain("987,654", Output);
 		Do("click ResetLevel Reset", "wait 0.1");
 		Assert.Equal("Sign Out", Get<Text>("LogInOutButton/Label").text);
 		Do("click LogInOutButton LogInOrOut");
