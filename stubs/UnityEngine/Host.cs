@@ -51,7 +51,7 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> Active() => objects.Where(g => Live(g) && g.activeInHierarchy);
 
 		// by name, or by a path of names such as "Spawner/Chunk3(Clone)/onScreen"
-		public static IEnumerable<GameObject> Matches(string path) => objects.Where(g => Live(g) && (Path(g) == path || Path(g).EndsWith("/" + path)));
+		public static IEnumerable<GameObject> Matches(string path) => objects.Where(g => Live(g) && ("/" + Path(g)).EndsWith("/" + path));
 		static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 
 		public static void Load(string name)
