@@ -165,10 +165,11 @@ public static class Scenes
 		Obj("Collider", ui);
 	}
 
-	// a level chunk: its "Width" sprite for its length, ground under the runner, the onScreen trigger at its left edge
-	static GameObject Chunk(string name, float width)
+	// a level chunk: its ID, its "Width" sprite for its length, ground under the runner, the onScreen trigger at its left edge
+	static GameObject Chunk(string name, float width, int id = 0)
 	{
 		GameObject chunk = Host.Prefab(name);
+		Add<ChunkID>(chunk).chunkID = id;
 		Art(Obj("Width", chunk), "width", width, 1);
 		Add<BoxCollider2D>(Obj("Ground", chunk, 0, -7)).size = new Vector2(width, 1);
 		Add<onScreen>(Zone("onScreen", chunk, -width / 2, 0, "Untagged", 1, 20));
@@ -183,8 +184,7 @@ public static class Scenes
 		{
 			int id = difficulty * 10 + i + 1;
 			float width = 20 + 4 * i;
-			chunks[i] = Chunk("Chunk" + id, width);
-			Add<ChunkID>(chunks[i]).chunkID = id;
+			chunks[i] = Chunk("Chunk" + id, width, id);
 			foreach (string detail in new[] { "PathDetail", "PathDetailBurnt", "PathDetailBarren" }) Art(Obj(detail, chunks[i], 0, -6.5f), detail, width, 0.5f);
 			for (int k = 0; k < kinds.Length; k++) Put(kinds[(k + i) % kinds.Length], chunks[i], -width / 2 + (k + 1) * width / (kinds.Length + 1));
 		}
