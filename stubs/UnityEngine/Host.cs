@@ -123,10 +123,12 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + target.GetType().Name + "." + method + ")");
+				Report(e.InnerException, target, method);
 				return null;
 			}
 		}
+
+		static void Report(Exception e, object target, string method) => Console.WriteLine(e.GetType().Name + ": " + e.Message + " (" + target.GetType().Name + "." + method + ")");
 
 		internal static void Send(GameObject g, string method, params object[] args)
 		{
@@ -161,7 +163,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine(e.GetType().Name + ": " + e.Message + " (" + r.owner.GetType().Name + "." + r.name + ")");
+				Report(e, r.owner, r.name);
 			}
 			r.stopped = true;
 		}
