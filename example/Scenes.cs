@@ -39,7 +39,7 @@ public static class Scenes
 		Eye(Obj("Main Camera", null, 0, 0, -10));
 		Add<MainMenu>(Obj("MainMenu"));
 		GameObject logo = Obj("Logo");
-		Art(logo, "logo", 1400, 300);
+		Art(logo, "logo", 20, 4);
 		Add<CenterLogo>(logo);
 	}
 

@@ -58,9 +58,10 @@ public class MenuTests : Play
 		int distance = Get<Camera_Movement>("Player").distanceTravelled;
 		Do("wait 1.2");
 		Assert.Equal(1, Time.timeScale);
-		Do("wait 1.5");
+		Do("wait 0.8", "click EventSystem Settings", "wait 0.7");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(0, Y("DeathUI/Panel"));
+		Assert.Equal(720, Y("Settings UI/Panel"));
 		Assert.Equal("Score: 30", Get<Text>("DeathUI/Panel/Score").text);
 		Assert.Equal("Distance: " + distance + "m", Get<Text>("DeathUI/Panel/Distance").text);
 		Assert.Equal("Max Combo: 2", Get<Text>("MaxMultiText").text);
@@ -99,6 +100,13 @@ public class MenuTests : Play
 		Do("click MusicToggle MusicToggle");
 		Assert.Equal(1, PlayerPrefs.GetInt("musicEnabled"));
 		Assert.False(Get<AudioSource>("MusicManager").mute);
+	}
+
+	[Fact]
+	public void TheMusicToggleKeepsItsSettingWhereNoMusicPlays()
+	{
+		Do("load Game", "wait 0.1", "click MusicToggle MusicToggle");
+		Assert.Equal(0, PlayerPrefs.GetInt("musicEnabled"));
 	}
 
 	[Fact]

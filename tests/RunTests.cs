@@ -32,7 +32,7 @@ public class RunTests : Play
 		Assert.Equal(-5.8f, At("Capsule").y, 3);
 		Do("down 640 100", "up", "wait 1");
 		float x = Get("Capsule").transform.localPosition.x;
-		Assert.InRange(x, start - back - 0.6f, start - back);
+		Assert.Equal(start - back, x, 3);
 		Assert.True(Param("Capsule", "Walk"));
 		Assert.True(At("Player").x > 1);
 		Assert.All(layers, name => Assert.True(Get<BackgroundLayer>(name).enabled));

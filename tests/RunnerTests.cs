@@ -95,7 +95,7 @@ public class RunnerTests : Play
 		Assert.False(Get<Collider2D>("Rock").enabled);
 		Assert.Equal(0, ui.pickupCount);
 		Assert.Equal(10, ui.score);
-		Assert.InRange(runner.localPosition.x, x - back - 0.7f, x - back);
+		Assert.Equal(x - back, runner.localPosition.x, 3);
 		x = runner.localPosition.x;
 		Do("touch Capsule Fox", "touch Capsule MiniPickup", "wait 0.5");
 		Assert.Equal(1, Count("Capsule plays collision"));

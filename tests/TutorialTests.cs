@@ -25,6 +25,11 @@ public class TutorialTests : Play
 		Do("touch Capsule JumpZone");
 		Swipe(0, -100);
 		Assert.False(Param("Capsule", "Ducking"));
+		Do("touch Capsule Cage");
+		Swipe(100, 0);
+		Assert.True(Get<Collider2D>("Cage").enabled);
+		Assert.DoesNotContain("Capsule plays vine", Output);
+		Do("part Capsule Cage");
 		Assert.Equal(1, player.speed);
 		Do("down " + Screen("Capsule"), "up", "touch Capsule JumpDone", "wait 1");
 		Assert.Equal(10, player.speed);

@@ -6,7 +6,7 @@ public class CenterLogo : MonoBehaviour {
 	void Start () {
         Vector3 screenPos = GetWorldPositionOnPlane(new Vector3(Screen.width / 2, Screen.height / 5 * 3, 0), 0);
         transform.position = screenPos;
-        if (GetComponent<SpriteRenderer>().bounds.size.x > Screen.width)
+        if (GetComponent<SpriteRenderer>().bounds.size.x > GetWorldPositionOnPlane(new Vector3(Screen.width, 0, 0), 0).x - GetWorldPositionOnPlane(Vector3.zero, 0).x)
         {
             transform.localScale = new Vector2(0.7f, 0.7f);
         }

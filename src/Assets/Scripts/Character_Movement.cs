@@ -171,7 +171,7 @@ public class Character_Movement : MonoBehaviour {
             tutObject.FinishTutorial();
             tutObject = null;
         }
-		audioEffect.PlaySoundEffect (5);
+		if (nearFriend == null) { audioEffect.PlaySoundEffect (5); }
 	}
 
 	IEnumerator JumpPause() {
@@ -277,6 +277,7 @@ public class Character_Movement : MonoBehaviour {
 		GetComponent<Animator> ().SetBool ("Falling", false);
 		if (ducking) {
 			ducking = false;
+			StartCoroutine ("StopDuck");
 			transform.localScale = new Vector2 (1, 1);
 			GetComponent<SpriteRenderer> ().color = Color.white;
 			GetComponent<Animator> ().SetBool ("Ducking", false);

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class Pause : MonoBehaviour {
 	private bool paused = false;
 	private bool dead = false;
-	private bool lerping = false;
+	private int lerping = 0;
 	private bool keepwall = false;
 	private GameObject pauseUI;
 	private GameObject col;
@@ -54,7 +54,7 @@ public class Pause : MonoBehaviour {
 	}
 
 	public void PauseGame(){
-		if (!lerping){
+		if (lerping == 0){
 	        if (paused){
                 GameObject.Find("PauseButton").GetComponent<UnityEngine.UI.Image>().sprite = pauseImg;
                 paused = false;
@@ -87,7 +87,7 @@ public class Pause : MonoBehaviour {
 	}
 	 
 	private IEnumerator PauseLerp(){
-		lerping = true;
+		lerping++;
 	    GameObject PauseMenuBG = pauseUI.transform.GetChild(1).FindChild("PauseMenuBG").gameObject;
 	    Vector3 start = PauseMenuBG.transform.localPosition;
 		Vector3 end;
@@ -119,12 +119,12 @@ public class Pause : MonoBehaviour {
 	        Time.timeScale = 1;
 	        col.SetActive(true);
 	    }
-	    lerping = false;
+	    lerping--;
 	    yield return null;
 	}
 
 	private IEnumerator OtherUILerp(GameObject UI){
-		lerping = true;
+		lerping++;
 		Vector3 start = UI.transform.localPosition;
 		Vector3 start2 = Vector3.zero;
 		Vector3 end2 = Vector3.zero;
@@ -151,7 +151,7 @@ public class Pause : MonoBehaviour {
 			currentUI.transform.GetChild (0).transform.localPosition = new Vector3 (0f, screenH, 0f);
 		}
 		currentUI = UI.transform.parent.gameObject;
-        lerping = false;
+        lerping--;
 		yield return null;
 	}
 
@@ -159,17 +159,17 @@ public class Pause : MonoBehaviour {
 	//UI Buttons
 
 	public void Settings(){
-		if (!lerping && currentUI != settingsUI) {
+		if (lerping == 0 && currentUI != settingsUI) {
 			StartCoroutine ("OtherUILerp", settingsUI.transform.GetChild (0).gameObject);
 		}
 	}
 	public void Leaderboard(){
-		if (!lerping && currentUI != leaderboardUI) {
+		if (lerping == 0 && currentUI != leaderboardUI) {
 			StartCoroutine ("OtherUILerp", leaderboardUI.transform.GetChild (0).gameObject);
 		}
 	}
 	public void Credits(){
-		if (!lerping && currentUI != creditsUI) {
+		if (lerping == 0 && currentUI != creditsUI) {
 			StartCoroutine ("OtherUILerp", creditsUI.transform.GetChild (0).gameObject);
 		}
 	}
@@ -221,7 +221,7 @@ public class Pause : MonoBehaviour {
     }
 
 	private IEnumerator WallAppear (){
-		lerping = true;
+		lerping++;
 		GameObject PauseMenuBG = pauseUI.transform.GetChild(1).FindChild("PauseMenuBG").gameObject;
 		Vector3 start = PauseMenuBG.transform.localPosition;
 		Vector3 end = start + new Vector3(30,0,0);
@@ -236,7 +236,7 @@ public class Pause : MonoBehaviour {
 			PauseMenuBG.transform.localPosition = Vector3.Lerp(start, end, fracJourney);	
 			yield return null;
 		}
-		lerping = false;
+		lerping--;
 		yield return null;
 	}
 }

@@ -60,12 +60,12 @@ public class CollisonManagement : MonoBehaviour {
 
 	IEnumerator MoveBack()
 	{
-		Vector3 dest = new Vector3 (transform.localPosition.x - toStartDist, transform.position.y, 0);
+		Vector3 dest = new Vector3 (transform.localPosition.x - toStartDist, transform.localPosition.y, 0);
 		
 		while (transform.localPosition.x > dest.x) 
 		{
 			float step =  20 * Time.deltaTime;
-			transform.position = Vector3.MoveTowards (transform.position, dest, step);
+			transform.localPosition = Vector3.MoveTowards (transform.localPosition, dest, step);
 			yield return null;
 		}
 		
@@ -130,12 +130,12 @@ public class CollisonManagement : MonoBehaviour {
 		beingHit = true;
 		flash = true;
 		StartCoroutine ("FlashColour");
-		Vector3 dest = new Vector3 (transform.localPosition.x - backDis, transform.position.y, transform.position.z);
+		Vector3 dest = new Vector3 (transform.localPosition.x - backDis, transform.localPosition.y, transform.localPosition.z);
 
 		while (transform.localPosition.x > dest.x) 
 		{
 			float step =  speed * Time.deltaTime;
-			transform.position = Vector3.MoveTowards (transform.position, dest, step);
+			transform.localPosition = Vector3.MoveTowards (transform.localPosition, dest, step);
 			yield return null;
 		}
 		

@@ -46,12 +46,12 @@ public class MusicManager : MonoBehaviour {
 			if (PlayerPrefs.GetInt("musicEnabled") == 0)
 			{
 				PlayerPrefs.SetInt("musicEnabled",1);
-				audioComp.mute = false;
+				if (audioComp != null) audioComp.mute = false;
 			}
 			else
 			{
 				PlayerPrefs.SetInt("musicEnabled",0);
-				audioComp.mute = true;
+				if (audioComp != null) audioComp.mute = true;
 			}
 			
 			musicEnabled = musicToggle.isOn;
