@@ -276,7 +276,6 @@ public class Character_Movement : MonoBehaviour {
 		GetComponent<Animator> ().SetBool ("Jump", false);
 		GetComponent<Animator> ().SetBool ("Falling", false);
 		if (ducking) {
-			ducking = false;
 			StartCoroutine ("StopDuck");
 			transform.localScale = new Vector2 (1, 1);
 			GetComponent<SpriteRenderer> ().color = Color.white;
