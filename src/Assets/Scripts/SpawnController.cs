@@ -37,7 +37,7 @@ public class SpawnController : MonoBehaviour {
         dif2 = dif2PercentCap[0];
         section = 1;
 
-        toSpawn = Instantiate(village, this.transform) as GameObject;
+        toSpawn = Instantiate(village, this.transform);
         loadedChunks.Add(toSpawn);
         //Make tutorials
         AddTutorial();
@@ -121,7 +121,7 @@ public class SpawnController : MonoBehaviour {
                 {
                     if (dif1Chunks[i].GetComponent<ChunkID>().chunkID == tempList[index])
                     {
-                        toSpawn = Instantiate(dif1Chunks[i], this.transform) as GameObject;
+                        toSpawn = Instantiate(dif1Chunks[i], this.transform);
                         break;
                     }
                 }
@@ -129,7 +129,7 @@ public class SpawnController : MonoBehaviour {
             }
             else
             {
-                toSpawn = Instantiate(dif1Chunks[Random.Range(0, dif1Chunks.Length)], this.transform) as GameObject;
+                toSpawn = Instantiate(dif1Chunks[Random.Range(0, dif1Chunks.Length)], this.transform);
             }
             
         }
@@ -151,7 +151,7 @@ public class SpawnController : MonoBehaviour {
                 {
                     if (dif2Chunks[i].GetComponent<ChunkID>().chunkID == tempList[index])
                     {
-                        toSpawn = Instantiate(dif2Chunks[i], this.transform) as GameObject;
+                        toSpawn = Instantiate(dif2Chunks[i], this.transform);
                         break;
                     }
                 }
@@ -159,7 +159,7 @@ public class SpawnController : MonoBehaviour {
             }
             else
             {
-                toSpawn = Instantiate(dif2Chunks[Random.Range(0, dif2Chunks.Length)], this.transform) as GameObject;
+                toSpawn = Instantiate(dif2Chunks[Random.Range(0, dif2Chunks.Length)], this.transform);
             }
             
         }
@@ -181,7 +181,7 @@ public class SpawnController : MonoBehaviour {
                 for(int i = 0; i < dif3Chunks.Length; i++)
                 {
                     if (dif3Chunks[i].GetComponent<ChunkID>().chunkID == tempList[index]){
-                        toSpawn = Instantiate(dif3Chunks[i], this.transform) as GameObject;
+                        toSpawn = Instantiate(dif3Chunks[i], this.transform);
                         break;
                     }
                 }
@@ -192,7 +192,7 @@ public class SpawnController : MonoBehaviour {
             }
             else
             {
-                toSpawn = Instantiate(dif3Chunks[Random.Range(0, dif3Chunks.Length)], this.transform) as GameObject;
+                toSpawn = Instantiate(dif3Chunks[Random.Range(0, dif3Chunks.Length)], this.transform);
                 
             }
             
@@ -231,25 +231,25 @@ public class SpawnController : MonoBehaviour {
         tutorialOngoing = false;
         if (PlayerPrefs.GetInt("JumpTutorial") == 0)
         {
-            toSpawn = Instantiate(tutorialChunks[0], this.transform) as GameObject;
+            toSpawn = Instantiate(tutorialChunks[0], this.transform);
             loadedChunks.Add(toSpawn);
             tutorialOngoing = true;
         }
         if (PlayerPrefs.GetInt("DuckTutorial") == 0)
         {
-            toSpawn = Instantiate(tutorialChunks[1], this.transform) as GameObject;
+            toSpawn = Instantiate(tutorialChunks[1], this.transform);
             loadedChunks.Add(toSpawn);
             tutorialOngoing = true;
         }
         if (PlayerPrefs.GetInt("GeyserTutorial") == 0)
         {
-            toSpawn = Instantiate(tutorialChunks[2], this.transform) as GameObject;
+            toSpawn = Instantiate(tutorialChunks[2], this.transform);
             loadedChunks.Add(toSpawn);
             tutorialOngoing = true;
         }
         if (PlayerPrefs.GetInt("SaveFriendTutorial") == 0)
         {
-            toSpawn = Instantiate(tutorialChunks[3], this.transform) as GameObject;
+            toSpawn = Instantiate(tutorialChunks[3], this.transform);
             loadedChunks.Add(toSpawn);
             tutorialOngoing = true;
         }
