@@ -35,7 +35,7 @@ public class MusicManager : MonoBehaviour {
 		}
 		
 		musicToggle = GetComponent<Toggle>();
-		musicToggle. isOn = musicEnabled;
+		musicToggle.isOn = musicEnabled;
 		canChangeSettings = true;
 	}
 	
