@@ -94,7 +94,7 @@ public class Camera_Movement : MonoBehaviour {
 		}
 	}
 
-	public bool GetDistance(){
+	public bool ReachedCheckpoint(){
 		if (distanceTravelled >= currentDistCheckpoint) {
 			currentDistCheckpoint += distCheckpointGap;
 			return true;

@@ -57,7 +57,7 @@ public class SpawnController : MonoBehaviour {
 
     void DeleteFirst(GameObject triggeredObj){
 
-        if (section < 4 && player.GetDistance())
+        if (section < 4 && player.ReachedCheckpoint())
         {
             section++;
             dif1 = dif1PercentCap[section - 1];
@@ -66,7 +66,7 @@ public class SpawnController : MonoBehaviour {
 
 
         }
-        else if (section == 4 && player.GetDistance())
+        else if (section == 4 && player.ReachedCheckpoint())
         {
             section++;
             bgMan.GetComponent<BackGroundManager>().NextSection(section);
