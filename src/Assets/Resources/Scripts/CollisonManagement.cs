@@ -112,19 +112,19 @@ public class CollisonManagement : MonoBehaviour {
 					} 
 					else 
 					{
-						StartCoroutine ("DestroyInTime");
+						StartCoroutine ("HitByObstacle");
 					}
 				}
 				else 
 				{
-					StartCoroutine ("DestroyInTime");
+					StartCoroutine ("HitByObstacle");
 				}
 				uiMan.ResetCombo();
 			}
 		}
 	}
 	
-	IEnumerator DestroyInTime() 
+	IEnumerator HitByObstacle() 
 	{
 		alreadyHit = true;
 		beingHit = true;
