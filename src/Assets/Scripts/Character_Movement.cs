@@ -23,7 +23,7 @@ public class Character_Movement : MonoBehaviour {
 	private GameObject thePlayer;
 	private GameObject capsule;
 	private Camera_Movement movementScript;
-	private IngameUIManager PickupScript;
+	private IngameUIManager uiMan;
 	private TutorialsScript tutObject;
 	private SoundEffects audioEffect;
 
@@ -31,7 +31,7 @@ public class Character_Movement : MonoBehaviour {
 	void Start () {
 
 		Input.multiTouchEnabled = false;
-		PickupScript = GameObject.Find ("IngameUI").GetComponent<IngameUIManager> ();
+		uiMan = GameObject.Find ("IngameUI").GetComponent<IngameUIManager> ();
 		audioEffect = GameObject.Find ("Capsule").GetComponent<SoundEffects> ();
 		jumpVector = new Vector3 (0, jumpForce, 0);
 		bigJumpVector = new Vector3 (0, bigJumpForce, 0);
@@ -161,12 +161,12 @@ public class Character_Movement : MonoBehaviour {
         if (tutObject == null)
         {
             nearFriend.GetComponent<TrappedFriend>().SaveFriend();
-            PickupScript.IncreaseMulti(true);
+            uiMan.IncreaseMulti(true);
             nearFriend = null;
         }
         else if(tutObject.tutName == "FreeFriend") {
             nearFriend.GetComponent<TrappedFriend>().SaveFriend();
-            PickupScript.IncreaseMulti(true);
+            uiMan.IncreaseMulti(true);
             nearFriend = null;
             tutObject.FinishTutorial();
             tutObject = null;
